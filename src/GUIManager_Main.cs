@@ -247,6 +247,13 @@ public class GUIManager_Main : GUIManager
 			else {
 				GUI_Settings_MUSICOFF.enabled = true;	
 			}
+			
+			if (Preferences.Instance.fxEnabled) {
+				GUI_Settings_FXON.enabled = true;
+			}
+			else {
+				GUI_Settings_FXOFF.enabled = true;
+			}
 		}
 		// Instructions Method.
 		else if (Main.Instance.mainstate == Main.MainStates.TUTORIAL) {

@@ -56,6 +56,12 @@ public class Lamppost : MonoBehaviour {
 		transform.position = new Vector3(-120f, 0, 0);
 	}
 	
+	// Keeps the lamp where it is; it moves at the new speed from now on.
+	public void setSpeed(float speedAcceleration)
+	{
+		this.speedAcceleration = speedAcceleration;
+	}
+	
 	public void CallDestroy()
 	{
 		Desactive();

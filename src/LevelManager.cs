@@ -214,8 +214,8 @@ public class LevelManager : MonoBehaviour
 		// Every third call spawns a pickup; the other calls are ignored.
 		addcall++;
 		
-		// After 8 coins an ammo pickup appears, resetting the count; a sack needs 12, which this
-		// ordering cannot reach since ammo comes first.
+		// addon counts the pickups since the last sack: after 8 coins an ammo pickup appears, and
+		// at 12 a sack, which resets the count.
 		if (addcall >= 3) {
 			if (addon >= 12) {
 				// Spawn Sack
@@ -245,7 +245,7 @@ public class LevelManager : MonoBehaviour
 				
 				addon = 0;
 				
-			}else if (addon >= 8) {
+			}else if (addon == 8) {
 				// Spawn Ammo
 				hasCreated = false;
 				for(index = 0 ; index < ammo.Count ; index++) {
@@ -269,7 +269,7 @@ public class LevelManager : MonoBehaviour
 					index = ammo.Count-1;
 					ammo[index].Activate(position);
 				}
-				addon = 0;
+				addon++;
 
 			}else {
 
@@ -384,7 +384,7 @@ public class LevelManager : MonoBehaviour
 		road.stopTrees();
 		
 				// Call crash sound at crash position
-		if (crashSound)   
+		if (crashSound && Preferences.Instance.fxEnabled)
 			AudioSource.PlayClipAtPoint(crashSound ,Vector3.zero);
 			
 		// Wait seconds..

@@ -133,7 +133,7 @@ public class Main : MonoBehaviour
 				Preferences.Instance.musicEnabled=!Preferences.Instance.musicEnabled;
 				Preferences.Instance.SaveConfigs();
 			}else if(InputManager.Instance.GetTouchOn(GUIManager_Main.Instance.GUI_Settings_Rate)){
-				Debug.Log("Teste!");
+				Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? URL_RATE_IOS : URL_RATE_ANDROID);
 			}else if(InputManager.Instance.GetTouchOn(GUIManager_Main.Instance.GUI_Settings_Instruc)){
 				mainstate=Main.MainStates.TUTORIAL;
 			}else if(InputManager.Instance.GetTouchOn(GUIManager_Main.Instance.GUI_Settings_Back)){

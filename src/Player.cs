@@ -106,13 +106,13 @@ public class Player : MonoBehaviour
 			}
 			Ammo=bulletsLeft;
 			
-			// Sideways motion stops past plus or minus limit, so the vehicle stays within 4.5
-			// units of the road centre.
+			// Sideways motion that would carry the vehicle past plus or minus limit stops, so it
+			// stays within 4.5 units of the road centre.
 			if(linearVector.x > 0.0f){
-				if(transform.position.x > limit)
+				if(transform.position.x + linearVector.x > limit)
 					linearVector.x = 0.0f;
 			}if(linearVector.x < 0.0f){
-				if(transform.position.x < -limit)
+				if(transform.position.x + linearVector.x < -limit)
 					linearVector.x = 0.0f;
 			}
 			
@@ -154,7 +154,8 @@ public class Player : MonoBehaviour
 	
 	public void AddCoin(){
 		Coins+=25;
-		AudioSource.PlayClipAtPoint(coinPickupSound, Vector3.zero);
+		if(Preferences.Instance.fxEnabled)
+			AudioSource.PlayClipAtPoint(coinPickupSound, Vector3.zero);
 		AddAmmo();
 	}
 	

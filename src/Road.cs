@@ -19,14 +19,14 @@ public class Road : MonoBehaviour
 	bool lefting = true;
 	float treeSpeed;
 	bool treeInited = true;
-	public List<Cactus> o_left;
+	public List<Lamppost> o_left;
 	GameObject item;
 
 	// Use this for initialization
 
     void Start()
     {
-		o_left= new List<Cactus>();
+		o_left= new List<Lamppost>();
 		// Spawn interval comes from road length and scroll speed; for example size 243, texture
 		// scale 1 and speed 0.5 give 243/(0.5*243)/10 = 0.2 seconds.
 		roadtimer = size / ((speedRoll * (size / mesh.material.mainTextureScale.y)))/10f;
@@ -40,7 +40,7 @@ public class Road : MonoBehaviour
 		for(index=0; index<14; index++){
 			position =new  Vector3(-8.5f,-3,350-(index*20));
 			item=Instantiate(cactus,position,Quaternion.identity) as GameObject;
-			o_left.Add(item.GetComponent<Cactus>());
+			o_left.Add(item.GetComponent<Lamppost>());
 		}
     }
 
@@ -64,7 +64,7 @@ public class Road : MonoBehaviour
             {
                 this.mesh.material.mainTextureOffset += new Vector2(0f, 0f);
             }
-		}else if(LevelManager.Instance.levelstate==LevelManager.LevelStates.MENU){
+		}else if(LevelManager.Instance.levelstate==LevelManager.LevelStates.LOAD){
 			// Clearing the flag makes initTrees lay the cacti out again when the next game begins.
 			treeInited=false;
 		}else if(LevelManager.Instance.levelstate==LevelManager.LevelStates.GAMEOVER){
