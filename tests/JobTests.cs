@@ -36,7 +36,7 @@ public class JobTests : Play
 	[Fact]
 	public void Settings_TogglesAreShownAppliedAndSaved_RateInstructionsAndBackWork()
 	{
-		Boot();
+		Boot(seed: 2);
 		Tap(Gui.GUI_MainMenu_Settings);
 		Assert.True(Gui.GUI_Settings.enabled && Gui.GUI_Settings_MUSICON.enabled && Gui.GUI_Settings_FXON.enabled);
 		Tap(Gui.GUI_Settings_MUSICON.pixelInset);
@@ -57,8 +57,11 @@ public class JobTests : Play
 		Assert.Contains("OpenURL http://www.studio.example/wrongway/rateandroid", Said());
 		Tap(Gui.GUI_Settings_Back);
 		Tap(Gui.GUI_MainMenu_Start);
+		TakeCoin();
 		Crash();
-		Assert.DoesNotContain("[Audio] crash", Said());
+		string said = Said();
+		Assert.DoesNotContain("[Audio] coin", said);
+		Assert.DoesNotContain("[Audio] crash", said);
 
 		Boot();
 		Tap(Gui.GUI_MainMenu_Settings);
@@ -181,12 +184,7 @@ public class JobTests : Play
 	{
 		Boot(seed: 2);
 		Tap(Gui.GUI_MainMenu_Start);
-		WaitFor(() => Named<PowerUp>("Coin(Clone)").Any(p => p.isActive));
-		PowerUp coin = Named<PowerUp>("Coin(Clone)").Single(p => p.isActive);
-		WaitFor(() => At(coin).z < 4);
-		Said();
-		SteerTo(At(coin).x);
-		WaitFor(() => !coin.isActive);
+		PowerUp coin = TakeCoin();
 		Assert.Equal(25, Car.Coins);
 		Assert.Equal(35, Car.bulletsLeft);
 		Assert.Contains("[Audio] coin", Said());
@@ -279,6 +277,7 @@ public class JobTests : Play
 		Assert.Equal(25, Car.bulletsLeft);
 		Assert.Equal("(0.0, -2.0, -6.0)", At(Car).ToString());
 		Assert.Empty(Oncoming);
+		Assert.All(Engine.Live<Enemy>(), e => Assert.Equal(350, At(e).z));
 		Assert.DoesNotContain(Engine.Live<PowerUp>(), p => p.isActive);
 	}
 

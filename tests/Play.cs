@@ -57,7 +57,7 @@ public abstract class Play
 	{
 		string key = x > At(Car).x ? "RightArrow" : "LeftArrow";
 		Run("press " + key);
-		WaitFor(() => Math.Abs(At(Car).x - x) < 0.3f);
+		WaitFor(() => Math.Abs(At(Car).x - x) < 0.3f || !Car.Working);
 		Run("release " + key);
 	}
 
@@ -70,6 +70,17 @@ public abstract class Play
 		Tap(Gui.GUI_Ammo.pixelInset);
 		WaitFor(() => !target.isActive);
 		return target;
+	}
+
+	// With seed 2, the first coin of the run comes down a lane that the car can take.
+	protected PowerUp TakeCoin()
+	{
+		WaitFor(() => Named<PowerUp>("Coin(Clone)").Any(p => p.isActive));
+		PowerUp coin = Named<PowerUp>("Coin(Clone)").Single(p => p.isActive);
+		WaitFor(() => At(coin).z < 4);
+		SteerTo(At(coin).x);
+		WaitFor(() => !coin.isActive);
+		return coin;
 	}
 
 	// Steers into the lane of the next car and waits for the wreck.
