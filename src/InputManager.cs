@@ -114,8 +114,8 @@ public class InputManager : MonoBehaviour
 	/// <returns>The any touch on.</returns>
 	public bool GetAnyTouch()
 	{
-		// Despite the name, only the Return key counts here; screen touches are not read.
-		return Input.GetKeyDown(KeyCode.Return);
+		// The Return key or a touch that began this frame.
+		return Input.GetKeyDown(KeyCode.Return) || System.Array.Exists(Input.touches, t => t.phase == TouchPhase.Began);
 	}
 	
 	/// <summary>
@@ -171,8 +171,7 @@ public class InputManager : MonoBehaviour
 	/// <returns>The right pressed.</returns>
 	public bool GetRightPressed()
 	{		
-		// Returns the left-key flags, so the sides are swapped relative to the method name.
-		return (buttonLeftPressed || ALTbuttonLeftPressed);
+		return (buttonRightPressed || ALTbuttonRightPressed);
 	}
 	
 	/// <summary>
@@ -181,7 +180,7 @@ public class InputManager : MonoBehaviour
 	/// <returns>The left pressed.</returns>
 	public bool GetLeftPressed()
 	{
-		return (buttonRightPressed || ALTbuttonRightPressed);
+		return (buttonLeftPressed || ALTbuttonLeftPressed);
 	}
 	
 	/// <summary>

@@ -20,7 +20,7 @@ public class Player : MonoBehaviour
 	/// <summary>
 	/// Each running total of shots is cleared three seconds after the last reset.
 	/// </summary>
-	float resetTimer=Time.time+3f;
+	float resetTimer;
     public float limit = 4.5f;
 	
 	public int Coins;
@@ -51,6 +51,7 @@ public class Player : MonoBehaviour
 		Coins=0;
 		Ammo+=bulletsperClip;
 		bulletsperClip=25;
+		resetTimer=Time.time+3f;
 	}
 	
 	// Update is called once per frame
@@ -70,9 +71,9 @@ public class Player : MonoBehaviour
 				linearVector.x = this.torqueAcceleration*InputManager.Instance.GetAccelerometer() * Time.deltaTime;
 			}
 			else if(InputManager.Instance.GetLeftPressed()){
-				linearVector.x += this.torqueAcceleration * Time.deltaTime;
-			}else if(InputManager.Instance.GetRightPressed()){
 				linearVector.x -= this.torqueAcceleration * Time.deltaTime;
+			}else if(InputManager.Instance.GetRightPressed()){
+				linearVector.x += this.torqueAcceleration * Time.deltaTime;
 			}
 			if(Time.time>resetTimer){
 				shotsFired=0;
@@ -177,7 +178,7 @@ public class Player : MonoBehaviour
 	}
 	
 	public void PlayCarSound(){
-		if(Preferences.Instance.musicEnabled){
+		if(Preferences.Instance.musicEnabled && !motor_sound.isPlaying){
 			motor_sound.Play();
 		}
 	}

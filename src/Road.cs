@@ -60,9 +60,9 @@ public class Road : MonoBehaviour
 			}
 		 
             this.mesh.material.mainTextureOffset += new Vector2(0f, -this.speedRoll * Time.deltaTime);
-            if (this.mesh.material.mainTextureOffset.y > 10f)
+            if (this.mesh.material.mainTextureOffset.y < -10f)
             {
-                this.mesh.material.mainTextureOffset += new Vector2(0f, 0f);
+                this.mesh.material.mainTextureOffset += new Vector2(0f, 10f);
             }
 		}else if(LevelManager.Instance.levelstate==LevelManager.LevelStates.LOAD){
 			// Clearing the flag makes initTrees lay the cacti out again when the next game begins.

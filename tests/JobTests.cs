@@ -123,6 +123,7 @@ public class JobTests : Play
 		Boot();
 		Tap(Gui.GUI_MainMenu_Start);
 		Run("press RightArrow");
+		Assert.True(InputManager.Instance.GetRightPressed() && !InputManager.Instance.GetLeftPressed());
 		Frames(2);
 		Assert.True(At(Car).x > 1f);
 		Assert.True(Car.transform.localRotation.z < -0.05f);
