@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using P31;
-using Soomla;
 /// <summary>
 /// Top-level state machine for menus and play; Update polls touches each frame and moves between
 /// MainStates.

@@ -37,7 +37,3 @@ public static class ELANManager
 		Console.WriteLine("[ELAN] '" + title + "' scheduled in " + delay + " s, every " + interval + " s");
 	}
 }
-
-// Main.cs imports these namespaces; nothing in them is called.
-namespace P31 { class Unused { } }
-namespace Soomla { class Unused { } }
