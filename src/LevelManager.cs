@@ -69,12 +69,12 @@ public class LevelManager : MonoBehaviour
 	private Player mplayer;
 	
 	// List for the cars
-	private List<Enemy> heremy;
+	private List<Enemy> cars;
 	private List<PowerUp> coins;
 	private List<PowerUp> sacks;
 	private List<PowerUp> ammo;
 	
-	private int heremylast;
+	private int carslast;
 	private int coinslast;
 	private int clockslast;
 	private int sackslast;
@@ -95,7 +95,7 @@ public class LevelManager : MonoBehaviour
 		// Pool objects are instantiated at x 50, away from the road, until activated.
 		position = new Vector3(50f , 0, 0);
 		
-		heremy = new List<Enemy>();
+		cars = new List<Enemy>();
 		coins = new List<PowerUp>();
 		sacks = new  List<PowerUp>();
 		ammo = new List<PowerUp>();
@@ -111,7 +111,7 @@ public class LevelManager : MonoBehaviour
 		// Pre-builds 19 enemies, cycling through the prefabs, so waves rarely need new instances.
 		for (int ciclo = 0; ciclo < 19 ; ciclo++)
 		{
-			heremy.Add( ((GameObject)Instantiate( enemys[randomenemy] , position , Quaternion.identity )).GetComponent<Enemy>() );
+			cars.Add( ((GameObject)Instantiate( enemys[randomenemy] , position , Quaternion.identity )).GetComponent<Enemy>() );
 			randomenemy++;
 			if (randomenemy == enemys.Length) {
 				randomenemy = 0;
@@ -336,11 +336,11 @@ public class LevelManager : MonoBehaviour
 				speed = ( 32 + 3 * (float)Mathf.Log( 1 + Player.Instance.Coins/50f , EulerNumber) ) * Random.Range(1f,1.25f) ;
 				position = new Vector3( (float)callArray[randomarray].enemy_position[i], 0 , spawndistance);
 				
-				for(index = 0 ; index < heremy.Count ; index++) {
+				for(index = 0 ; index < cars.Count ; index++) {
 					// Reuse cars in first position
-					if ( !heremy[index].isActive) {
+					if ( !cars[index].isActive) {
 						// Enable the first dead car...
-						heremy[index].Activate(position , speed);
+						cars[index].Activate(position , speed);
 						// Enable creation
 						hasCreated = true;
 						// Exit the loop.
@@ -350,10 +350,10 @@ public class LevelManager : MonoBehaviour
 				// Instantiate new cars
 				if ( !hasCreated) {
 					// Instantiate the car
-					heremy.Add( ((GameObject)Instantiate( enemys[randomenemy] , position , Quaternion.identity )).GetComponent<Enemy>() );
+					cars.Add( ((GameObject)Instantiate( enemys[randomenemy] , position , Quaternion.identity )).GetComponent<Enemy>() );
 					// Activate the last seek...
-					index = heremy.Count-1;
-					heremy[index].Activate(position , speed);
+					index = cars.Count-1;
+					cars[index].Activate(position , speed);
 				}
 				
 				// Calibragem de spawn
@@ -414,7 +414,7 @@ public class LevelManager : MonoBehaviour
 	/// </summary>
 	public void StopAllCars()
 	{
-		foreach (Enemy enemy in heremy) 
+		foreach (Enemy enemy in cars) 
 		{
 			enemy.stopCars();
 		}
@@ -425,7 +425,7 @@ public class LevelManager : MonoBehaviour
 	/// </summary>
 	public void initCars()
 	{
-		foreach (Enemy enemy in heremy) 
+		foreach (Enemy enemy in cars) 
 		{
 			// Passes 350 to every pooled enemy at the start of each new run.
 			enemy.init(350f);
