@@ -200,7 +200,6 @@ public class GUIManager_Main : GUIManager
 		GUI_Settings_MUSICOFF.enabled = false;
 		GUI_Settings_Tutorial.enabled = false;
 		GUI_Coin.enabled = false;
-		GUI_Coin.enabled = false;
 		GUI_Play.enabled = false;
 		GUI_Title.enabled = false;
 		GUI_MoreGames.enabled = false;

@@ -333,8 +333,8 @@ public class LevelManager : MonoBehaviour
 				
 				hasCreated = false;
 				// Randomize car position by line...
-				speed = ( 32 + 3 * (float)Mathf.Log( 1 + Player.Instance.Coins/50f , EulerNumber) ) * Random.Range(1f,1.25f) ;
-				position = new Vector3( (float)callArray[randomarray].enemy_position[i], 0 , spawndistance);
+				speed = ( 32 + 3 * Mathf.Log( 1 + Player.Instance.Coins/50f , EulerNumber) ) * Random.Range(1f,1.25f) ;
+				position = new Vector3( callArray[randomarray].enemy_position[i], 0 , spawndistance);
 				
 				for(index = 0 ; index < cars.Count ; index++) {
 					// Reuse cars in first position
@@ -357,7 +357,7 @@ public class LevelManager : MonoBehaviour
 				}
 				
 				// Calibragem de spawn
-				spawntimer = 0.8f - 0.15f * (float)Mathf.Log(1 + Player.Instance.Coins/50f , EulerNumber);
+				spawntimer = 0.8f - 0.15f * Mathf.Log(1 + Player.Instance.Coins/50f , EulerNumber);
 			}
 		}
 		
@@ -365,7 +365,7 @@ public class LevelManager : MonoBehaviour
 		if (callArray[randomarray].addcall_position.Length > 0) {
 			for(i = 0; i < callArray[randomarray].addcall_position.Length; i++) {
 				// Each pickup slot in the pattern counts toward the every-third rule in CallAddOn.
-				CallAddOn( new Vector3( (float)callArray[randomarray].addcall_position[i], 0 , spawndistance) );
+				CallAddOn( new Vector3( callArray[randomarray].addcall_position[i], 0 , spawndistance) );
 			}
 		}
 	}

@@ -67,7 +67,7 @@ public class Player : MonoBehaviour
 			
 			// Tilt takes priority; the left and right buttons are read only when the accelerometer
 			// reads exactly zero.
-			if(InputManager.Instance.GetAccelerometer()!=(float)0){
+			if(InputManager.Instance.GetAccelerometer()!=0){
 				linearVector.x = this.torqueAcceleration*InputManager.Instance.GetAccelerometer() * Time.deltaTime;
 			}
 			else if(InputManager.Instance.GetLeftPressed()){
@@ -84,7 +84,7 @@ public class Player : MonoBehaviour
 			if(InputManager.Instance.GetTouchOn(GUIManager_Main.Instance.GUI_Ammo.pixelInset)){
 				if(bulletsperClip>0){
 					Vector3 v3Pos = new Vector3(transform.position.x,transform.position.y,transform.position.z+transform.localScale.z/2);
-					GameObject go = (GameObject)Instantiate(laser, v3Pos, Quaternion.identity);
+					Instantiate(laser, v3Pos, Quaternion.identity);
 					
 					shotsFired+=1;
 					bulletsperClip--;

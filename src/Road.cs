@@ -34,7 +34,7 @@ public class Road : MonoBehaviour
 		// Works on a copy of the material so scrolling the offset does not change the shared
 		// asset.
 		this.mesh.material = new Material(mesh.material);
-        treeSpeed = (size / mesh.material.mainTextureScale.y)/1;
+        treeSpeed = size / mesh.material.mainTextureScale.y;
 		// The pool is created once here; later spawns reuse inactive cacti and never instantiate
 		// new ones.
 		for(index=0; index<14; index++){
