@@ -2,17 +2,15 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-/// <summary>
-/// Level manager.
-/// </summary>
-/// 
-
 [System.Serializable]
 public class CallArray {
 	public float[] enemy_position;
 	public float[] addcall_position;
 }
 
+/// <summary>
+/// Level manager.
+/// </summary>
 public class LevelManager : MonoBehaviour
 {
 	// Base of the natural logarithm
