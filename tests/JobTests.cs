@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, in its order.
+// One test a job of the game, in their order.
 public class JobTests : Play
 {
 	[Fact]
